@@ -122,16 +122,16 @@ namespace TrendConverter
 				settings.trendName = settings.sourceTrendHST.Remove(settings.sourceTrendHST.Length - 4);
 				settings.trendName = settings.trendName.Substring(settings.dataDir.Length + 1);
 			} catch { settings.trendName = "<error>"; }
-			settings.scope = scopeAll.Checked ? Program.Scope.eAllPeriodic : scopeTrendList.Checked ? Program.Scope.eListOfTrends : scopeSingle.Checked ? Program.Scope.eSingleTrend : Program.Scope.eAllPeriodic;
-			settings.options = actionReport.Checked ? Program.Options.eReport : Program.Options.eNone;
-			settings.options |= radioButtonDump.Checked ? Program.Options.eDumpData : 0;
+			settings.scope = scopeAll.Checked ? Program.Scope.eAll : scopeTrendList.Checked ? Program.Scope.eFromFile : scopeSingle.Checked ? Program.Scope.eSingle : Program.Scope.eAll;
+			settings.options = actionReport.Checked ? Program.Options.eReport : 0;
+			settings.options |= radioButtonDump.Checked ? Program.Options.eCSV : 0;
 			settings.options = actionCreate.Checked ? Program.Options.eCreate : settings.options;
-			settings.createFlags = (createSame.Checked ? Program.CreateFlags.eCreateSameFormat : 0);
-			settings.createFlags |= (create2Byte.Checked ? Program.CreateFlags.eCreateCompact : 0);
-			settings.createFlags |= (create8Byte.Checked ? Program.CreateFlags.eCreateExtended : 0);
-			settings.createFlags |= (createAdjustSizes.Checked ? Program.CreateFlags.eOverSampleNew : 0);
-			settings.createFlags |= (createExistingSizes.Checked ? Program.CreateFlags.eSampleSame : 0);
-			settings.createFlags |= (actionCreate.Checked ? Program.CreateFlags.eCreateFile : 0);
+			settings.createFlags = (createSame.Checked ? Program.CreateFlags.eSameByte : 0);
+			settings.createFlags |= (create2Byte.Checked ? Program.CreateFlags.e2Byte : 0);
+			settings.createFlags |= (create8Byte.Checked ? Program.CreateFlags.e8Byte : 0);
+			settings.createFlags |= (createAdjustSizes.Checked ? Program.CreateFlags.eManualSettings : 0);
+			settings.createFlags |= (createExistingSizes.Checked ? Program.CreateFlags.eExistingSettings : 0);
+			settings.createFlags |= (actionCreate.Checked ? Program.CreateFlags.eEvent : 0);
 			settings.periodMultiplier = (int)PeriodMultiplier.Value;
 			settings.debugOutput = Output_Verbose();
 			Program.SetSettings(settings);
@@ -237,6 +237,13 @@ namespace TrendConverter
 		{
 			Win32Wrapper.TrendAccessSetIni(iniPath.Text);
 			RegINI.SetValue("INIPath", iniPath.Text);
+
+			try
+			{
+				project.Text = Program.GetProject(iniPath.Text).Substring(Program.GetUserDir(iniPath.Text).Length + 1);
+			} catch { project.Text = "<error>"; }
+			
+			AdjustSettings();
 		}
 
 
@@ -278,13 +285,6 @@ namespace TrendConverter
 				iniPath.Text = openFileDialog1.FileName;
 				Win32Wrapper.TrendAccessSetIni(iniPath.Text);
 			}
-
-			try
-			{
-				project.Text = Program.GetProject(iniPath.Text).Substring(Program.GetUserDir(iniPath.Text).Length + 1);
-			} catch { project.Text = "<error>"; }
-			
-			AdjustSettings();
 		}
 
 		private void trendBrowse_Click(object sender, EventArgs e)

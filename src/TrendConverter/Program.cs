@@ -30,8 +30,8 @@ namespace TrendConverter
 		{
 			inTrendProps = null;
 			outTrendProps = null;
-			inTrendHandle	= (IntPtr)0;
-			outTrendHandle	= (IntPtr)0;
+			inTrendHandle	= IntPtr.Zero;
+			outTrendHandle	= IntPtr.Zero;
 			inPeriod = 0;
 			outPeriod = 0;
 		}
@@ -39,10 +39,10 @@ namespace TrendConverter
 		{
 			inTrendProps = InTrend;
 			outTrendProps = OutTrend;
-			inTrendHandle	= (IntPtr)0;
-			outTrendHandle	= (IntPtr)0;
-			inTrendDataPointer = (IntPtr)0;
-			outTrendDataPointer = (IntPtr)0;
+			inTrendHandle	= IntPtr.Zero;
+			outTrendHandle	= IntPtr.Zero;
+			inTrendDataPointer = IntPtr.Zero;
+			outTrendDataPointer = IntPtr.Zero;
 			inPeriod = 0;
 			outPeriod = 0;
 		}
@@ -191,8 +191,7 @@ namespace TrendConverter
 				}
 
                 // run on the first processor core only
-                Process myproc = new Process();
-                myproc = Process.GetCurrentProcess();
+                Process myproc = Process.GetCurrentProcess();
                 myproc.ProcessorAffinity = new IntPtr(1);
 
                 Win32Wrapper.TrendAccessInit();
@@ -206,8 +205,7 @@ namespace TrendConverter
 				Application.SetCompatibleTextRenderingDefault(false);
 
                 // run on the first processor core only
-                Process myproc = new Process();
-                myproc = Process.GetCurrentProcess();
+                Process myproc = Process.GetCurrentProcess();
                 myproc.ProcessorAffinity = new IntPtr(1);
 
                 Win32Wrapper.TrendAccessInit();
@@ -651,9 +649,7 @@ namespace TrendConverter
 		{
 			int result = 0;
 			int nIndex = 0;
-			int sampcount;
 			string stmp;
-			ATrend myTrend = new ATrend();
 
 			myForm.SetProgressBar(-1, -1);
 			if (!settings.bInProgress)
@@ -668,7 +664,6 @@ namespace TrendConverter
 
 				stmp = String.Format("In  Trend: {0} Type {1} {2} period {3}s", list.InTrendProps.GetTrendName(),
 					list.InTrendProps.ReadValue("TYPESTR"), list.InTrendProps.ReadValue("STORMETHOD"), list.InPeriod);
-				sampcount = list.InTrendCount;
 				System.Console.Write(stmp);
 
 				result = Win32Wrapper.TrendConvert(list.InTrendHandle, list.OutTrendHandle);
@@ -699,7 +694,6 @@ namespace TrendConverter
 			int nIndex = 0;
 			int sampcount = 0;
 			string stmp;
-			ATrend myTrend = new ATrend();
 			double ratio;
 
 			myForm.SetProgressBar(-1, -1);
@@ -741,11 +735,11 @@ namespace TrendConverter
 			{
 				TrendActionInfo list = (TrendActionInfo)TrendActions[nIndex];
 
-				if (list.InTrendHandle != (IntPtr)0)
+				if (list.InTrendHandle != IntPtr.Zero)
 					Win32Wrapper.TrendAccessCloseTrend(list.InTrendHandle);
 				if ((settings.createFlags & CreateFlags.eEvent)!=0)
 				{
-					if (list.OutTrendHandle != (IntPtr)0)
+					if (list.OutTrendHandle != IntPtr.Zero)
 						Win32Wrapper.TrendAccessCloseTrend(list.OutTrendHandle);
 				}
 			}

@@ -299,7 +299,7 @@ namespace TrendConverter
 			}
 		}
 
-		private void createAutoSizes_CheckedChanged(object sender, EventArgs e)
+		private void createAdjustSizes_CheckedChanged(object sender, EventArgs e)
 		{
 			createExistingSizes.Checked = !createAdjustSizes.Checked;
 			PeriodMultiplier.Enabled = createAdjustSizes.Checked;
@@ -919,7 +919,7 @@ namespace TrendConverter
 			this.createAdjustSizes.TabIndex = 7;
 			this.createAdjustSizes.Text = "Manual x";
 			this.createAdjustSizes.UseVisualStyleBackColor = true;
-			this.createAdjustSizes.CheckedChanged += new EventHandler(this.createAutoSizes_CheckedChanged);
+			this.createAdjustSizes.CheckedChanged += new EventHandler(this.createAdjustSizes_CheckedChanged);
 			// 
 			// createExistingSizes
 			// 

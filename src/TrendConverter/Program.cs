@@ -248,7 +248,7 @@ namespace TrendConverter
 			System.Console.WriteLine("Determining Trend conversion list...");
 
 			bool bRes = false;
-			bool bReportOnlyMode = settings.options == Options.eCreate;
+			bool bCreateMode = settings.options == Options.eCreate;
 
 			// set the log file
 			Win32Wrapper.TrendAccessSetLog(settings.logFileName, (settings.debugOutput ? 1 : 0));
@@ -257,18 +257,18 @@ namespace TrendConverter
 			if (settings.scope == Scope.eSingle)
 			{
 				// want to read properties of just the one, as per file name
-				bRes = CreateTrendRdbData(new DoTasks.IWantThisRecord(SingleTrend), !bReportOnlyMode);
+				bRes = CreateTrendRdbData(new DoTasks.IWantThisRecord(SingleTrend), !bCreateMode);
 			}
 			else if (settings.scope == Scope.eFromFile)
 			{
 				// read selected files from settings information
 				ReadUserFileTrends();
-				bRes = CreateTrendRdbData(new DoTasks.IWantThisRecord(UserFileTrend), !bReportOnlyMode);
+				bRes = CreateTrendRdbData(new DoTasks.IWantThisRecord(UserFileTrend), !bCreateMode);
 			}
 			else
 			{
 				// want to read all trends except event trends
-				bRes = CreateTrendRdbData(new DoTasks.IWantThisRecord(AllNonEventTrends), !bReportOnlyMode);
+				bRes = CreateTrendRdbData(new DoTasks.IWantThisRecord(AllNonEventTrends), !bCreateMode);
 			}
 			
 			if(!bRes)
@@ -280,7 +280,7 @@ namespace TrendConverter
 				// open all the data files
 				if (InitTrendDataSets())
 				{
-					if (!bReportOnlyMode)
+					if (!bCreateMode)
 						ReportTrends();
 					else
 						TransformTrends();
@@ -295,10 +295,10 @@ namespace TrendConverter
 		{
 			int nFiles = 0;
 			int nPeriod = 0;
-			int sortIndex;
+			int propIndex;
 			int nIndex;
 			float fPeriod;
-			string sToken="";
+			string sNewFileName="";
 
 			RdbListRead.Clear();
 			RdbListWrite.Clear();
@@ -316,9 +316,9 @@ namespace TrendConverter
 			foreach (Properties old in RdbListRead)
 			{
 				myProps = DoTasks.CloneTrendRdb(old); // this is the new one that is properly constructed from SCRATCH
-				for (sortIndex = 0; sortIndex < myProps.ItemCount(); sortIndex++)
+				for (propIndex = 0; propIndex < myProps.ItemCount(); propIndex++)
 				{
-					string sTag = myProps.ReadName(sortIndex);
+					string sTag = myProps.ReadName(propIndex);
 
 					switch (sTag)
 					{
@@ -327,30 +327,30 @@ namespace TrendConverter
 							if ((settings.createFlags & CreateFlags.eEvent) != 0)
 							{
 								nFiles = 0;
-								int.TryParse(myProps.ReadValue(sortIndex), out nFiles);
+								int.TryParse(myProps.ReadValue(propIndex), out nFiles);
 								nFiles = Math.Max(2, nFiles);
-								myProps.SetProp(sortIndex, sTag, nFiles.ToString(), myProps.ReadRequired(sortIndex));
+								myProps.SetProp(propIndex, sTag, nFiles.ToString(), myProps.ReadRequired(propIndex));
 							}
                             break;
 						case "TYPE" :
 							if(!bReportOnlyMode)
-								myProps.SetProp(sortIndex, sTag, "2", myProps.ReadRequired(sortIndex));
+								myProps.SetProp(propIndex, sTag, "2", myProps.ReadRequired(propIndex));
 							break;
 						case "STORMETHOD" :
 							// The use of either "2byte" or "8byte" flags will override command line args to use same as existing...
 							if ((settings.createFlags & CreateFlags.e2Byte) != 0)
 								// changed to 2-byte to STORMETHOD
-								myProps.SetProp(sortIndex, sTag, "Scaled (2-byte samples)", myProps.ReadRequired(sortIndex));
+								myProps.SetProp(propIndex, sTag, "Scaled (2-byte samples)", myProps.ReadRequired(propIndex));
 							else if ((settings.createFlags & CreateFlags.e8Byte) != 0)
 								// change to 8-byte STORMETHOD
-								myProps.SetProp(sortIndex, sTag, "Floating Point (8-byte samples)", myProps.ReadRequired(sortIndex));
+								myProps.SetProp(propIndex, sTag, "Floating Point (8-byte samples)", myProps.ReadRequired(propIndex));
 							else
 							{
 								// by default - make no changes to stormethod settings
-								string sVal = myProps.ReadValue(sortIndex);
+								string sVal = myProps.ReadValue(propIndex);
 								if(sVal.Length == 0)
 									// by default take new default of 2-byte sample size if none can be read
-									myProps.SetProp(sortIndex, sTag, "Scaled (2-byte samples)", myProps.ReadRequired(sortIndex));
+									myProps.SetProp(propIndex, sTag, "Scaled (2-byte samples)", myProps.ReadRequired(propIndex));
 							}
 							break;
 						case "FILENAME" :	// used for a single trend conversion
@@ -359,40 +359,40 @@ namespace TrendConverter
 								// based on the trends full pathname - i.e. the HST file
 								string sName = Path.GetFileNameWithoutExtension(settings.sourceTrendHST);	// no hst
 								sName = Path.GetDirectoryName(settings.sourceTrendHST) + "\\" + sName;
-								old.SetProp(sortIndex, sTag, sName, myProps.ReadRequired(sortIndex));
+								old.SetProp(propIndex, sTag, sName, myProps.ReadRequired(propIndex));
 							}
 							// monitor the change to filename -as this is where trend data actually resides
-							string sTempName = myProps.ReadValue(sortIndex);
+							string sTempName = myProps.ReadValue(propIndex);
 							try
 							{
 								int iMaxlen = settings.dataDir.Length + 1;	// cut off the data dir, plus the "\"
 								string sSubname = sTempName.Substring(iMaxlen);
-								sToken = settings.dataDir + "\\" + settings.tempDir + "\\" + sSubname;
+								sNewFileName = settings.dataDir + "\\" + settings.tempDir + "\\" + sSubname;
 							}
 							catch
 							{
-								sToken = "<error>";
+								sNewFileName = "<error>";
 							}
 							// set the outgoing new FILENAME 
-							myProps.SetProp(sortIndex, sTag, sToken, myProps.ReadRequired(sortIndex));
+							myProps.SetProp(propIndex, sTag, sNewFileName, myProps.ReadRequired(propIndex));
 							break;
 						case "SYNC_TYPE" :
 						case "SYNC_SECONDS" :
 							break;
 						case "SYNC_PERIOD" :
 							nPeriod = 0;
-							int.TryParse(myProps.ReadValue(sortIndex), out nPeriod);
+							int.TryParse(myProps.ReadValue(propIndex), out nPeriod);
 							if ((settings.createFlags & CreateFlags.eManualSettings) != 0)
 								nPeriod *= settings.periodMultiplier;	// return the actual in seconds
 							// convert to an integer
-							myProps.SetProp(sortIndex, sTag, nPeriod.ToString(), myProps.ReadRequired(sortIndex));
+							myProps.SetProp(propIndex, sTag, nPeriod.ToString(), myProps.ReadRequired(propIndex));
 							break;
 						case "SAMPLEPER" :
 							fPeriod = 0;
-							float.TryParse(myProps.ReadValue(sortIndex), out fPeriod);
+							float.TryParse(myProps.ReadValue(propIndex), out fPeriod);
 							if ((settings.createFlags & CreateFlags.eManualSettings) != 0)
 								fPeriod *= settings.periodMultiplier;	// return the actual period
-							myProps.SetProp(sortIndex, sTag, fPeriod.ToString(), myProps.ReadRequired(sortIndex));
+							myProps.SetProp(propIndex, sTag, fPeriod.ToString(), myProps.ReadRequired(propIndex));
 							break;
 					}
 				}
@@ -403,12 +403,12 @@ namespace TrendConverter
 					// before creation, delete any existing hst or *.### files
 					try
 					{
-						if (File.Exists(sToken + ".hst"))
+						if (File.Exists(sNewFileName + ".hst"))
 						{
-							File.Delete(sToken + ".hst");
+							File.Delete(sNewFileName + ".hst");
 							for (nIndex = 0; nIndex < nFiles; nIndex++)
 							{
-								File.Delete(string.Format("{0}.{1:D3}", sToken, nIndex));
+								File.Delete(string.Format("{0}.{1:D3}", sNewFileName, nIndex));
 							}
 						}
 					}
@@ -660,18 +660,18 @@ namespace TrendConverter
 			myForm.SetProgressBar(0, TrendActions.Count);
 			for (nIndex = 0; nIndex < TrendActions.Count && settings.bInProgress; nIndex++)
 			{
-				TrendActionInfo list = (TrendActionInfo)TrendActions[nIndex];
+				TrendActionInfo action = (TrendActionInfo)TrendActions[nIndex];
 
-				stmp = String.Format("In  Trend: {0} Type {1} {2} period {3}s", list.InTrendProps.GetTrendName(),
-					list.InTrendProps.ReadValue("TYPESTR"), list.InTrendProps.ReadValue("STORMETHOD"), list.InPeriod);
+				stmp = String.Format("In  Trend: {0} Type {1} {2} period {3}s", action.InTrendProps.GetTrendName(),
+					action.InTrendProps.ReadValue("TYPESTR"), action.InTrendProps.ReadValue("STORMETHOD"), action.InPeriod);
 				System.Console.Write(stmp);
 
-				result = Win32Wrapper.TrendConvert(list.InTrendHandle, list.OutTrendHandle);
+				result = Win32Wrapper.TrendConvert(action.InTrendHandle, action.OutTrendHandle);
 				if (result >= 0)
 				{
 					System.Console.WriteLine("- {0} new event trends written", result);
-					stmp = String.Format("Out Trend: {0} Type {1} {2} period {3}s", list.InTrendProps.GetTrendName(),
-						"EVENT", list.OutTrendProps.ReadValue("STORMETHOD"), list.OutPeriod);
+					stmp = String.Format("Out Trend: {0} Type {1} {2} period {3}s", action.InTrendProps.GetTrendName(),
+						"EVENT", action.OutTrendProps.ReadValue("STORMETHOD"), action.OutPeriod);
 					System.Console.WriteLine(stmp);
 				}
 				else
@@ -705,13 +705,13 @@ namespace TrendConverter
 			myForm.SetProgressBar(0, TrendActions.Count);
 			for (nIndex = 0; nIndex < TrendActions.Count && settings.bInProgress; nIndex++)
 			{
-				TrendActionInfo list = (TrendActionInfo)TrendActions[nIndex];
+				TrendActionInfo action = (TrendActionInfo)TrendActions[nIndex];
 
-				stmp = String.Format("In Trend: {0} Type {1} {2} period {3}s", list.InTrendProps.GetTrendName(),
-					list.InTrendProps.ReadValue("TYPESTR"), list.InTrendProps.ReadValue("STORMETHOD"), list.InPeriod);
+				stmp = String.Format("In Trend: {0} Type {1} {2} period {3}s", action.InTrendProps.GetTrendName(),
+					action.InTrendProps.ReadValue("TYPESTR"), action.InTrendProps.ReadValue("STORMETHOD"), action.InPeriod);
 				System.Console.Write(stmp);
 
-				ratio = Win32Wrapper.TrendUniqueRatio(list.InTrendHandle, (int)settings.options, ref sampcount);
+				ratio = Win32Wrapper.TrendUniqueRatio(action.InTrendHandle, (int)settings.options, ref sampcount);
 				if (ratio >= 0)
 				{
 					int unique = (int)(ratio * sampcount + 0.001);	// round up decimal places
@@ -733,14 +733,14 @@ namespace TrendConverter
 			System.Console.WriteLine("Purging any cached trend data to disk and closing trends");
 			for (int nIndex = 0; nIndex < TrendActions.Count; nIndex++)
 			{
-				TrendActionInfo list = (TrendActionInfo)TrendActions[nIndex];
+				TrendActionInfo action = (TrendActionInfo)TrendActions[nIndex];
 
-				if (list.InTrendHandle != IntPtr.Zero)
-					Win32Wrapper.TrendAccessCloseTrend(list.InTrendHandle);
+				if (action.InTrendHandle != IntPtr.Zero)
+					Win32Wrapper.TrendAccessCloseTrend(action.InTrendHandle);
 				if ((settings.createFlags & CreateFlags.eEvent)!=0)
 				{
-					if (list.OutTrendHandle != IntPtr.Zero)
-						Win32Wrapper.TrendAccessCloseTrend(list.OutTrendHandle);
+					if (action.OutTrendHandle != IntPtr.Zero)
+						Win32Wrapper.TrendAccessCloseTrend(action.OutTrendHandle);
 				}
 			}
 			System.Console.WriteLine("Done");
